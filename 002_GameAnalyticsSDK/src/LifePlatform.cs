@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class LifePlatform : MonoBehaviour
+{
+    public GameObject  lifePrefab;
+
+    public void CreateLife()
+    {
+        if(lifePrefab != null)
+        {
+            // The life is not parented to the platform; PlatformsObj later removes it by its tag.
+            GameObject life = Instantiate(lifePrefab, transform.position, transform.rotation);
+        }
+    }
+}
