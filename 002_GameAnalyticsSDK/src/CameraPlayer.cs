@@ -25,4 +25,9 @@ public class CameraPlayer : MonoBehaviour
 		transform.position =  player.position + new Vector3(5.5f,1.5f,5.0f);
 						
 	}
+
+	public void SetCameraTarget (GameObject target)
+	{
+		player = target.transform;
+	}
 }

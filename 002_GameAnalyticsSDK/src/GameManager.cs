@@ -34,7 +34,7 @@ public class GameManager : MonoBehaviour {
 	int collectedCoins;
 	int lifeCounter= 3;
 
-	public SmoothFollow _CameraFollow;
+	public CameraPlayer _CameraFollow;
 
 	float countDownCounter =3f;
 

@@ -43,6 +43,10 @@ public class PlatformsObj : MonoBehaviour
 			if (objcr) {
 				objcr.createObjs ();
 			}
+			FloorcapsuleObj objcp = floorplatforms [i].GetComponent<FloorcapsuleObj> ();
+			if (objcp) {
+				objcp.createObjs ();
+			}
 		}
 
         for (i = 0; i < lifesplatforms.Length; i++)

@@ -434,8 +434,8 @@ public class Player : MonoBehaviour {
 	public void stopWalksound(){
 
 
-		if(runnersound!=null && audiognl[1].isPlaying){
-			audiognl[1].Stop();
+		if(runnersound!=null && audiognl[0].isPlaying){
+			audiognl[0].Stop();
 		}
 
 		
