@@ -17,7 +17,6 @@ namespace UnityEngine
 
 		public void Play (string stateName) { state = stateName; }
 		public void SetBool (string name, bool value) { parameters[name] = value; }
-		public bool GetBool (string name) { return parameters.TryGetValue (name, out bool value) && value; }
 		public void SetTrigger (string name) { parameters[name] = true; }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo (int layerIndex) { return new AnimatorStateInfo (state); }
 
@@ -150,7 +149,6 @@ namespace UnityEngine
 			File.WriteAllLines (path, values.Select (p => p.Key + "\t" + p.Value));
 		}
 
-		public static bool HasKey (string key) { return Values ().ContainsKey (key); }
 		public static int GetInt (string key, int defaultValue = 0) { return Values ().TryGetValue (key, out string v) ? int.Parse (v) : defaultValue; }
 		public static string GetString (string key, string defaultValue = "") { return Values ().TryGetValue (key, out string v) ? v : defaultValue; }
 		public static void SetInt (string key, int value) { SetString (key, value.ToString ()); }
@@ -179,20 +177,12 @@ namespace UnityEngine
 
 		internal AndroidJavaObject (Type javaClass, object instance) { this.javaClass = javaClass; this.instance = instance; }
 
-		public AndroidJavaObject (string className, params object[] args)
-		{
-			javaClass = FindClass (className);
-			instance = Activator.CreateInstance (javaClass, Unwrap (args));
-		}
-
 		protected static Type FindClass (string className)
 		{
 			return AppDomain.CurrentDomain.GetAssemblies ().Select (a => a.GetType (className)).First (t => t != null);
 		}
 
 		public void Call (string methodName, params object[] args) { Invoke (instance, methodName, args); }
-		public T Call<T> (string methodName, params object[] args) { return Wrap<T> (Invoke (instance, methodName, args)); }
-		public void CallStatic (string methodName, params object[] args) { Invoke (null, methodName, args); }
 		public T CallStatic<T> (string methodName, params object[] args) { return Wrap<T> (Invoke (null, methodName, args)); }
 
 		public T GetStatic<T> (string fieldName)

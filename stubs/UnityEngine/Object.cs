@@ -187,7 +187,7 @@ namespace UnityEngine
 		public WaitForSeconds (float seconds) { this.seconds = seconds; }
 	}
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		Transform parentTransform;
 		internal List<Transform> children = new List<Transform> ();
@@ -222,7 +222,6 @@ namespace UnityEngine
 		}
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public int childCount { get { return children.Count; } }
 
 		public void Rotate (float xAngle, float yAngle, float zAngle) { localRotation = localRotation * Quaternion.Euler (xAngle, yAngle, zAngle); }
 		public void Rotate (Vector3 eulers) { Rotate (eulers.x, eulers.y, eulers.z); }
@@ -236,8 +235,6 @@ namespace UnityEngine
 			parent.children.Remove (this);
 			parent.children.Add (this);
 		}
-
-		public IEnumerator GetEnumerator () { return children.ToList ().GetEnumerator (); }
 
 		internal void SetParentKeepLocal (Transform newParent)
 		{
