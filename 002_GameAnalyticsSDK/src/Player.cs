@@ -100,6 +100,8 @@ public class Player : MonoBehaviour {
 				enablerunner =false;
 				transform.rotation=rotationglobal;
 				transform.position=positionglobal; 
+				// The stuck window after a loss measures from the respawn point.
+				savedPositionStuck = positionglobal;
 				// Unlocks movement on respawn, so the player resumes running without a fresh
 				// StartRunning call.
 				lockcheckpplayer=false;

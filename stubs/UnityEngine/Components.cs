@@ -135,7 +135,7 @@ namespace UnityEngine
 		static Dictionary<string, string> Values ()
 		{
 			if (values == null) {
-				path = Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.ApplicationData), "Game", "PlayerPrefs.txt");
+				path = Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.DoNotVerify), "Game", "PlayerPrefs.txt");
 				values = File.Exists (path)
 					? File.ReadAllLines (path).Select (l => l.Split ('\t', 2)).Where (p => p.Length == 2).ToDictionary (p => p[0], p => p[1])
 					: new Dictionary<string, string> ();
