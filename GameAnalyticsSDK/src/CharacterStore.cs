@@ -50,7 +50,7 @@ public class CharacterStore : MonoBehaviour {
 	void Start () {
 		// Needs GameData.sharedInstance to exist already, so a GameData must have woken in an
 		// earlier or the same scene.
-		Select((int)GameData.sharedInstance.selectedCharacter);
+		Select(GameData.sharedInstance.selectedCharacter);
 		coinsText.text = GameData.sharedInstance.coinsAmount.ToString ();
 
 		AndroidBackButtonHandler.Instance.SetCurrentGameObject(gameObject);
@@ -173,7 +173,7 @@ public class CharacterStore : MonoBehaviour {
 		AudioManager.Instance.PlayButtonSound();
 
 		// The IAP canvas is created under this object and handed coinsText.
-		GameObject tempObject = Instantiate (IAPPrefab, transform, false) as GameObject;
+		GameObject tempObject = Instantiate (IAPPrefab, transform, false);
 		tempObject.GetComponent<IAPCanvasManager> ().SetCoinTextReference (coinsText);
 
 	}

@@ -14,7 +14,7 @@ public class FloorcapsuleObj : MonoBehaviour
         {
             if (coinPrefab != null)
             {
-                GameObject coinObj = Instantiate(coinPrefab, coinPosition.position, coinPosition.rotation);
+                Instantiate(coinPrefab, coinPosition.position, coinPosition.rotation);
             }
         }
     }

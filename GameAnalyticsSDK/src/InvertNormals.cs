@@ -6,7 +6,7 @@ using UnityEngine;
 [RequireComponent(typeof(MeshFilter))]
 public class InvertNormals : MonoBehaviour {
    private void Start() {
-      MeshFilter filter = GetComponent(typeof(MeshFilter)) as MeshFilter;
+      MeshFilter filter = GetComponent<MeshFilter>();
 
       if (filter != null) {
          // Reading filter.mesh gives this renderer its own mesh instance, so other objects sharing

@@ -9,7 +9,7 @@ public class LifePlatform : MonoBehaviour
         if(lifePrefab != null)
         {
             // The life is not parented to the platform; PlatformsObj later removes it by its tag.
-            GameObject life = Instantiate(lifePrefab, transform.position, transform.rotation);
+            Instantiate(lifePrefab, transform.position, transform.rotation);
         }
     }
 }

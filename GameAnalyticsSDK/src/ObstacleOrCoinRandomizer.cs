@@ -20,7 +20,7 @@ public class ObstacleOrCoinRandomizer : MonoBehaviour
         {
             if (pb <= 0.6f || spikesPosition == null || gearPosition == null || propellerPosition == null)
             {
-                GameObject coinObj = Instantiate(coinprefap, coinPosition.position, coinPosition.rotation);
+                Instantiate(coinprefap, coinPosition.position, coinPosition.rotation);
             }
         }
 
@@ -34,7 +34,7 @@ public class ObstacleOrCoinRandomizer : MonoBehaviour
             if (pb <= 0.3f || gearPosition == null || propellerPosition == null)
             {
                 // Obstacles are parented to this platform; coins are not.
-                GameObject boxspikesObj = Instantiate(boxspikesprefap, spikesPosition.position, spikesPosition.rotation, transform);
+                Instantiate(boxspikesprefap, spikesPosition.position, spikesPosition.rotation, transform);
             }
         }
 
@@ -42,14 +42,14 @@ public class ObstacleOrCoinRandomizer : MonoBehaviour
         {
             if ((pb > 0.3f && pb <= 0.6f) || spikesPosition == null || propellerPosition == null)
             {
-                GameObject gearObj = Instantiate(gearprefap, gearPosition.position, gearPosition.rotation, transform);
+                Instantiate(gearprefap, gearPosition.position, gearPosition.rotation, transform);
             }
 
         }
         if (propellerprefap != null && propellerPosition != null){
             if ((pb > 0.6f && pb <= 9f) || spikesPosition == null || gearPosition == null)
             {
-                GameObject gearObj = Instantiate(propellerprefap, propellerPosition.position, propellerPosition.rotation, transform);
+                Instantiate(propellerprefap, propellerPosition.position, propellerPosition.rotation, transform);
             }
 		}
 

@@ -116,7 +116,6 @@ namespace UnityEngine
 		}
 
 		public T GetComponent<T> () { return components.OfType<T> ().FirstOrDefault (); }
-		public Component GetComponent (Type type) { return components.FirstOrDefault (type.IsInstanceOfType); }
 		public T[] GetComponents<T> () { return components.OfType<T> ().ToArray (); }
 
 		public T[] GetComponentsInChildren<T> ()
@@ -149,7 +148,6 @@ namespace UnityEngine
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 
 		public T GetComponent<T> () { return gameObject.GetComponent<T> (); }
-		public Component GetComponent (Type type) { return gameObject.GetComponent (type); }
 		public T[] GetComponents<T> () { return gameObject.GetComponents<T> (); }
 
 		// Called on a copy made by Instantiate, to unshare what the shallow copy shares.
