@@ -80,48 +80,48 @@ public class PlatformsObj : MonoBehaviour
     {
         int i = 0;
 
-        GameObject[] cclasone = GameObject.FindGameObjectsWithTag("Coin");
-        if (cclasone.Length > 0)
+        GameObject[] taggedObjs = GameObject.FindGameObjectsWithTag("Coin");
+        if (taggedObjs.Length > 0)
         {
-            for (i = 0; i < cclasone.Length; i++)
+            for (i = 0; i < taggedObjs.Length; i++)
             {
-                Destroy(cclasone[i]);
+                Destroy(taggedObjs[i]);
             }
         }
 
-        cclasone = GameObject.FindGameObjectsWithTag("BoxSpikesA0");
-        if (cclasone.Length > 0)
+        taggedObjs = GameObject.FindGameObjectsWithTag("BoxSpikesA0");
+        if (taggedObjs.Length > 0)
         {
-            for (i = 0; i < cclasone.Length; i++)
+            for (i = 0; i < taggedObjs.Length; i++)
             {
-                Destroy(cclasone[i]);
+                Destroy(taggedObjs[i]);
             }
         }
 
-        cclasone = GameObject.FindGameObjectsWithTag("Gear");
-        if (cclasone.Length > 0)
+        taggedObjs = GameObject.FindGameObjectsWithTag("Gear");
+        if (taggedObjs.Length > 0)
         {
-            for (i = 0; i < cclasone.Length; i++)
+            for (i = 0; i < taggedObjs.Length; i++)
             {
-                Destroy(cclasone[i]);
+                Destroy(taggedObjs[i]);
             }
         }
 
-        cclasone = GameObject.FindGameObjectsWithTag("Propeller");
-        if (cclasone.Length > 0)
+        taggedObjs = GameObject.FindGameObjectsWithTag("Propeller");
+        if (taggedObjs.Length > 0)
         {
-            for (i = 0; i < cclasone.Length; i++)
+            for (i = 0; i < taggedObjs.Length; i++)
             {
-                Destroy(cclasone[i]);
+                Destroy(taggedObjs[i]);
             }
         }
 
-        cclasone = GameObject.FindGameObjectsWithTag("Life");
-        if (cclasone.Length > 0)
+        taggedObjs = GameObject.FindGameObjectsWithTag("Life");
+        if (taggedObjs.Length > 0)
         {
-            for (i = 0; i < cclasone.Length; i++)
+            for (i = 0; i < taggedObjs.Length; i++)
             {
-                Destroy(cclasone[i]);
+                Destroy(taggedObjs[i]);
             }
         }
     }
