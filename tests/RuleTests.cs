@@ -1,4 +1,4 @@
-// The rules and branches that the jobs rest on, related cases grouped.
+// The rules and branches that those features rest on, related cases grouped.
 using System.Linq;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,5 @@
-// One test a job (../shared/jobs.md), through the game's own code as the example joins it.
+// One test for each thing the game and the Wizzo library do, through the game's own code as the
+// example joins it.
 using System.Linq;
 using TMPro;
 using UnityEngine;
@@ -6,7 +7,7 @@ using UnityEngine.SceneManagement;
 using WizzoSDK;
 using Xunit;
 
-public class JobTests
+public class FeatureTests
 {
 	[Fact]
 	public void Progress_FirstLaunchWritesDefaults_LaterLaunchLoadsThem ()
